@@ -246,6 +246,11 @@ public class EditorDominoFixScript : MonoBehaviour
                         }
                     }
                 }
+                LevelControl levelControl = (LevelControl)GameObject.Find("LevelControl").GetComponent(typeof(LevelControl));
+                levelControl.leftBoundary = tmpLeftBoundary;
+                levelControl.rightBoundary = tmpRightBoundary;
+                levelControl.frontBoundary = tmpFrontBoundary;
+                levelControl.backBoundary = tmpBackBoundary;
             }
             else
             {
