@@ -147,7 +147,9 @@ class Level
             GameObject domino = Host.MakePrefab(Scene.Tile("Domino", "Domino", Vector3.zero));
             domino.AddComponent<DominoBehaviour>();
             GameObject junction = Host.MakePrefab(new GameObject("DominoJunction"));
-            Scene.Tile("Part", "Untagged", Vector3.zero).transform.parent = junction.transform;
+            GameObject part = Scene.Tile("Part", "Untagged", Vector3.zero);
+            part.rigidbody.isKinematic = true;
+            part.transform.parent = junction.transform;
             new GameObject("Particles").transform.parent = junction.transform;
             GameObject eraser = Host.MakePrefab(new GameObject("Eraser"));
             eraser.AddComponent<ParticleEmitter>();

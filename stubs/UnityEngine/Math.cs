@@ -128,15 +128,15 @@ namespace UnityEngine
             get
             {
                 Vector3 f = this * Vector3.forward, u = this * Vector3.up, r = this * Vector3.right;
-                float sx = Mathf.Clamp(-f.y, -1, 1);
-                double ex = Math.Asin(sx), ey, ez = 0;
-                if (Math.Abs(sx) < 0.99999f)
+                double level = Math.Sqrt(f.x * f.x + f.z * f.z);
+                double ex = Math.Atan2(-f.y, level), ey, ez = 0;
+                if (level > 1e-4)
                 {
                     ey = Math.Atan2(f.x, f.z);
                     ez = Math.Atan2(r.y, u.y);
                 }
                 else
-                    ey = sx > 0 ? Math.Atan2(u.x, u.z) : Math.Atan2(-u.x, -u.z);
+                    ey = f.y < 0 ? Math.Atan2(u.x, u.z) : Math.Atan2(-u.x, -u.z);
                 return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
             }
             set { this = Euler(value); }
