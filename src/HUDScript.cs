@@ -50,7 +50,7 @@ public class HUDScript : MonoBehaviour
 		Vector2 movementDirection = Vector2.zero;
 		bool fingerFound = false;
 		foreach(Touch t in Input.touches){
-			if(!fingerFound && MouseScript.hudTouches != null && MouseScript.hudTouches.Contains(t.fingerId)){
+			if(!fingerFound && MouseScript.hudTouches.Contains(t.fingerId)){
 				fingerFound = true;
 				if(joyStickFingerId != t.fingerId){
 					joyStickFingerId = t.fingerId;
@@ -145,10 +145,10 @@ public class HUDScript : MonoBehaviour
 	/// angles, as MouseScript.UndoFunctionality pushes them.
 	/// </summary>
 	public virtual void OnUndoButtonClick(){
-		if(MouseScript.undoData == null || MouseScript.undoData.length == 0) return;
+		if(MouseScript.undoData.length == 0) return;
 		UnityScript.Lang.Array step = (UnityScript.Lang.Array)MouseScript.undoData[MouseScript.undoData.length - 1];
 		foreach(GameObject domino in GameObject.FindGameObjectsWithTag("Domino")) Destroy(domino);
-		for(int i = 0; i + 5 < step.length; i += 6){
+		for(int i = 0; i < step.length; i += 6){
 			Vector3 position = new Vector3((float)step[i], (float)step[i + 1], (float)step[i + 2]);
 			Quaternion rotation = Quaternion.Euler((float)step[i + 3], (float)step[i + 4], (float)step[i + 5]);
 			Instantiate(MouseScript.mouseScript.domino, position, rotation);

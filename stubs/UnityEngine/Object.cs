@@ -63,8 +63,6 @@ namespace UnityEngine
         [NonSerialized] internal List<Component> components = new List<Component>();
         [NonSerialized] Transform ownTransform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -172,7 +170,7 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform parentTransform;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
@@ -195,8 +193,7 @@ namespace UnityEngine
             }
         }
 
-        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public IEnumerator GetEnumerator() { return children.GetEnumerator(); }
+        internal Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
         public Vector3 position
         {
@@ -221,7 +218,7 @@ namespace UnityEngine
         public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
-        public Vector3 TransformPoint(Vector3 p)
+        internal Vector3 TransformPoint(Vector3 p)
         {
             Vector3 q = localPosition + localRotation * Vector3.Scale(localScale, p);
             return parentTransform == null ? q : parentTransform.TransformPoint(q);

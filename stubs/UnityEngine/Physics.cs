@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, VelocityChange }
+    public enum ForceMode { VelocityChange }
 
     public class Collider : Component
     {
@@ -35,17 +35,11 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         public bool isKinematic;
         public Vector3 centerOfMass;
-        public float mass = 1;
 
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            velocity = velocity + (mode == ForceMode.VelocityChange ? force : force * (Time.fixedDeltaTime / mass));
-        }
+        public void AddForce(Vector3 force, ForceMode mode) { velocity = velocity + force; }
 
-        public void AddTorque(float x, float y, float z)
-        {
-            angularVelocity = angularVelocity + new Vector3(x, y, z) * (Time.fixedDeltaTime / mass);
-        }
+        // A torque acts over one physics step of 0.02 s on a body of unit mass.
+        public void AddTorque(float x, float y, float z) { angularVelocity = angularVelocity + new Vector3(x, y, z) * 0.02f; }
     }
 
     public struct RaycastHit

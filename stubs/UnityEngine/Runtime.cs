@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float timeSinceLevelLoad { get; internal set; }
         public static float timeScale = 1;
-        public static readonly float fixedDeltaTime = 0.02f;
     }
 
     public static class Screen
@@ -112,7 +111,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60;
+        const float FieldOfView = 60;
 
         public static Camera main
         {
@@ -130,7 +129,7 @@ namespace UnityEngine
         // A perspective ray from the camera through the pixel.
         public Ray ScreenPointToRay(Vector3 pixel)
         {
-            float tan = (float)Math.Tan(fieldOfView * Math.PI / 360);
+            float tan = (float)Math.Tan(FieldOfView * Math.PI / 360);
             float aspect = Screen.width / (float)Screen.height;
             Vector3 local = new Vector3((2 * pixel.x / Screen.width - 1) * tan * aspect, (2 * pixel.y / Screen.height - 1) * tan, 1);
             return new Ray(transform.position, transform.rotation * local);
