@@ -147,13 +147,19 @@ namespace UnityEngine
             return objects.FindAll(go => InScene(go) && go.activeInHierarchy);
         }
 
-        static List<MonoBehaviour> SceneBehaviours()
+        /// <summary>The components of the given type on active scene objects.</summary>
+        internal static List<Component> SceneComponents(Type type)
         {
-            List<MonoBehaviour> found = new List<MonoBehaviour>();
+            List<Component> found = new List<Component>();
             foreach (GameObject go in SceneObjects())
                 foreach (Component c in go.components)
-                    if (c is MonoBehaviour && ((MonoBehaviour)c).awoken) found.Add((MonoBehaviour)c);
+                    if (type.IsInstanceOfType(c)) found.Add(c);
             return found;
+        }
+
+        static List<MonoBehaviour> SceneBehaviours()
+        {
+            return SceneComponents(typeof(MonoBehaviour)).ConvertAll(c => (MonoBehaviour)c).FindAll(mb => mb.awoken);
         }
 
         // Enter on a new overlap of a trigger with another collider, Stay while it lasts, Exit after.

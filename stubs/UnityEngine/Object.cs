@@ -45,10 +45,7 @@ namespace UnityEngine
 
         public static Object[] FindObjectsOfType(Type type)
         {
-            List<Component> found = new List<Component>();
-            foreach (GameObject go in Host.SceneObjects())
-                foreach (Component c in go.components)
-                    if (type.IsInstanceOfType(c)) found.Add(c);
+            List<Component> found = Host.SceneComponents(type);
             Array result = Array.CreateInstance(type, found.Count);
             for (int i = 0; i < found.Count; i++) result.SetValue(found[i], i);
             return (Object[])result;

@@ -55,12 +55,8 @@ namespace UnityEngine
 
         internal static List<Collider> Colliders(int layerMask)
         {
-            List<Collider> found = new List<Collider>();
-            foreach (GameObject go in Host.SceneObjects())
-                foreach (Component c in go.components)
-                    if (c is Collider && ((Collider)c).enabled && (layerMask & (1 << go.layer)) != 0)
-                        found.Add((Collider)c);
-            return found;
+            return Host.SceneComponents(typeof(Collider)).ConvertAll(c => (Collider)c)
+                .FindAll(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)

@@ -117,12 +117,7 @@ namespace UnityEngine
         {
             get
             {
-                foreach (GameObject go in Host.SceneObjects())
-                {
-                    Camera c = go.tag == "MainCamera" ? (Camera)go.GetComponent(typeof(Camera)) : null;
-                    if (c != null && c.enabled) return c;
-                }
-                return null;
+                return (Camera)Host.SceneComponents(typeof(Camera)).Find(c => c.gameObject.tag == "MainCamera" && ((Camera)c).enabled);
             }
         }
 
