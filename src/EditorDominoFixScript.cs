@@ -191,6 +191,7 @@ public class EditorDominoFixScript : MonoBehaviour
                 tempObject.transform.position = (new Vector3(0, 10, 0));
             }
             tempObject = GameObject.Find("LevelControl");
+            tempObject2 = tempObject;
             if (tempObject == null)
             {
                 print("couldnt find the LevelControl object");
@@ -246,11 +247,14 @@ public class EditorDominoFixScript : MonoBehaviour
                         }
                     }
                 }
-                LevelControl levelControl = (LevelControl)GameObject.Find("LevelControl").GetComponent(typeof(LevelControl));
-                levelControl.leftBoundary = tmpLeftBoundary;
-                levelControl.rightBoundary = tmpRightBoundary;
-                levelControl.frontBoundary = tmpFrontBoundary;
-                levelControl.backBoundary = tmpBackBoundary;
+                LevelControl levelControl = tempObject2 == null ? null : (LevelControl)tempObject2.GetComponent(typeof(LevelControl));
+                if (levelControl != null)
+                {
+                    levelControl.leftBoundary = tmpLeftBoundary;
+                    levelControl.rightBoundary = tmpRightBoundary;
+                    levelControl.frontBoundary = tmpFrontBoundary;
+                    levelControl.backBoundary = tmpBackBoundary;
+                }
             }
             else
             {

@@ -26,6 +26,9 @@ public class EditorTests
         Scene.Make("Rock1", "Untagged", 0, new Vector3(-8, 0, 0), Vector3.one);
         Scene.Make("Tower", "Untagged", 0, new Vector3(0, 6, 5), Vector3.one);
         Host.Frame(Scene.Frame);
+        fix.calculateCameraBounds = true;
+        Host.Frame(Scene.Frame);
+        Assert.Equal(10, GameObject.Find("GameControl").transform.position.y);
         fix.runAll = true;
         Host.Frame(Scene.Frame);
 

@@ -88,6 +88,7 @@ public class TileTests
         switchPad.switchMaterial = new Material();
         switchPad.latches = new[] { latch };
         GameObject tile = Scene.Tile("Domino", "Domino", new Vector3(1, 0.09f, 0));
+        Scene.Make("Ground", "Untagged", 8, new Vector3(0, -0.5f, 0), new Vector3(20, 1, 20)).AddComponent<Collider>();
         Host.Frame(Scene.Frame);
         Assert.Same(switchPad.switchMaterial, bar.renderer.material);
 
@@ -99,7 +100,7 @@ public class TileTests
         Host.Frame(Scene.Frame);
         Assert.True(latch.renderer.enabled && latch.collider.enabled);
 
-        Scene.Make("Ball", "Ball", 0, box.transform.position, new Vector3(0.1f, 0.1f, 0.1f)).AddComponent<Collider>();
+        Scene.Tile("Ball", "Ball", box.transform.position);
         Host.Frame(Scene.Frame);
         Assert.True(gateBox.boxBreached);
         tile.transform.position = new Vector3(0, 0.09f, 0);

@@ -162,14 +162,15 @@ namespace UnityEngine
             return SceneComponents(typeof(MonoBehaviour)).ConvertAll(c => (MonoBehaviour)c).FindAll(mb => mb.awoken);
         }
 
-        // Enter on a new overlap of a trigger with another collider, Stay while it lasts, Exit after.
+        // Enter on a new overlap of a trigger with another collider, one of the two with a Rigidbody
+        // on its object or a parent, Stay while it lasts, Exit after unless one left the scene.
         static void Triggers()
         {
             List<Collider> all = Physics.Colliders(~0);
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
-                    if ((all[i].isTrigger || all[j].isTrigger) && all[i].gameObject != all[j].gameObject && Physics.Overlap(all[i], all[j]))
+                    if ((all[i].isTrigger || all[j].isTrigger) && (HasBody(all[i]) || HasBody(all[j])) && all[i].gameObject != all[j].gameObject && Physics.Overlap(all[i], all[j]))
                         now.Add((all[i], all[j]));
             foreach ((Collider a, Collider b) in now)
             {
@@ -178,12 +179,19 @@ namespace UnityEngine
                 SendAll(b.gameObject, message, a);
             }
             foreach ((Collider a, Collider b) in touching)
-                if (!now.Contains((a, b)) && !a.destroyed && !b.destroyed)
+                if (!now.Contains((a, b)) && all.Contains(a) && all.Contains(b))
                 {
                     SendAll(a.gameObject, "OnTriggerExit", b);
                     SendAll(b.gameObject, "OnTriggerExit", a);
                 }
             touching = now;
+        }
+
+        static bool HasBody(Collider c)
+        {
+            for (Transform t = c.transform; t != null; t = t.parent)
+                if (t.GetComponent(typeof(Rigidbody)) != null) return true;
+            return false;
         }
 
         static void SendAll(GameObject go, string message, Collider other)
