@@ -170,7 +170,7 @@ namespace UnityEngine
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
-                    if ((all[i].isTrigger || all[j].isTrigger) && (HasBody(all[i]) || HasBody(all[j])) && all[i].gameObject != all[j].gameObject && Physics.Overlap(all[i], all[j]))
+                    if ((all[i].isTrigger || all[j].isTrigger) && all[i].gameObject != all[j].gameObject && Physics.Overlap(all[i], all[j]) && (HasBody(all[i]) || HasBody(all[j])))
                         now.Add((all[i], all[j]));
             foreach ((Collider a, Collider b) in now)
             {
