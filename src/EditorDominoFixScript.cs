@@ -201,7 +201,7 @@ public class EditorDominoFixScript : MonoBehaviour
                 tempObject.transform.position = (new Vector3(0, 10, 0));
             }
             tempObject = GameObject.Find("Camera");
-            if (tempObject == null || tempObject.transform.parent != null)
+            if (tempObject != null && tempObject.transform.parent != null)
             {
                 Transform[] AllObjects = UnityEngine.Object.FindObjectsOfType(typeof(Transform)) as Transform[];
                 Vector3 cameraParentPosition = tempObject.transform.parent.position;

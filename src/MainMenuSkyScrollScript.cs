@@ -21,7 +21,7 @@ public class MainMenuSkyScrollScript : MonoBehaviour
 		// axis, one full cycle about every 62.8 seconds, so the sky drifts back and forth rather
 		// than scrolling away.
 		this.scrollDisplacement = Mathf.Sin(Time.time / 10) * this.maxSpeed;
-		this.thisTransform.localPosition = this.startPosition + this.thisTransform.forward * this.scrollDisplacement;
+		this.thisTransform.localPosition = this.startPosition + this.thisTransform.localRotation * Vector3.forward * this.scrollDisplacement;
 	}
 
 	public virtual void Main()

@@ -145,6 +145,7 @@ public class MouseScript : MonoBehaviour
                 {
                     HUDScript.restartAndShowSolution = false;
                     HUDScript.hUDScript.ToogleEntireHUD(true);
+                    return;
                 }
                 else if ((double) Time.time > (double) this.solutionLastCreationTime + (double) this.solutionCreationInterval)
                 {
@@ -319,8 +320,8 @@ public class MouseScript : MonoBehaviour
                 // The domino's own collider is switched off so the nearby counts below do not
                 // include it.
                 this.lastDomino.collider.enabled = false;
-                int num2 = this.CountOfNearbyDominoes ( this.hit.point);
-                int num3 = this.CountOfNearbyObjects ( this.hit.point);
+                int num2 = this.CountOfNearbyDominoes ( vector3_1);
+                int num3 = this.CountOfNearbyObjects ( vector3_1);
                 // When the only object nearby is one domino, or two dominoes and nothing else, the
                 // end domino is turned to face the closest one.
                 if (num2 == 1 && num3 == 1 || num2 == 2 && num3 == 2)

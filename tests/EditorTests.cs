@@ -20,12 +20,14 @@ public class EditorTests
         foreach (string name in new[] { "GameGUI", "Boundary", "DirectionalLight", "GameControl" })
             new GameObject(name);
         Scene.Make("LevelControlObject", "Untagged", 0, new Vector3(0.2f, 0, 0.2f), Vector3.one);
-        new GameObject("Camera").transform.parent = new GameObject("CameraRig").transform;
         Scene.Make("House", "Untagged", 0, new Vector3(3, 0, -2), Vector3.one);
         Scene.Make("Barn", "Untagged", 0, new Vector3(-4, 0, 1), Vector3.one);
         Scene.Make("Rock1", "Untagged", 0, new Vector3(-8, 0, 0), Vector3.one);
         Scene.Make("Tower", "Untagged", 0, new Vector3(0, 6, 5), Vector3.one);
         Host.Frame(Scene.Frame);
+        fix.calculateCameraBounds = true;
+        Host.Frame(Scene.Frame);
+        new GameObject("Camera").transform.parent = new GameObject("CameraRig").transform;
         fix.calculateCameraBounds = true;
         Host.Frame(Scene.Frame);
         Assert.Equal(10, GameObject.Find("GameControl").transform.position.y);
