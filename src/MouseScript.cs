@@ -1,7 +1,5 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 using Random = UnityEngine.Random;
@@ -132,7 +130,7 @@ public class MouseScript : MonoBehaviour
         {
             // First replay frame: the solution is loaded once and the HUD is hidden until every
             // domino has been placed.
-            if (RuntimeServices.EqualityOperator((object) this.levelSolution, (object) null))
+            if (this.levelSolution == null)
             {
                 this.levelSolution = HUDScript.hUDScript.ReadLevelData(LevelControl.levelControl.levelNumber);
                 this.solutionLastCreationTime = Time.time;
@@ -141,7 +139,7 @@ public class MouseScript : MonoBehaviour
             else
             {
                 // Replay ends when the list is null or drained, and the HUD is shown again.
-                if (RuntimeServices.EqualityOperator((object) this.levelSolution.Domingos, (object) null) || this.levelSolution.Domingos.Count == 0)
+                if (this.levelSolution.Domingos == null || this.levelSolution.Domingos.Count == 0)
                 {
                     HUDScript.restartAndShowSolution = false;
                     HUDScript.hUDScript.ToogleEntireHUD(true);
@@ -703,25 +701,7 @@ public class MouseScript : MonoBehaviour
     /// </summary>
     public virtual void EnableColliders ( GameObject obj)
     {
-        Component[] componentsInChildren = obj.GetComponentsInChildren(typeof (Rigidbody));
-        Component component = (Component) null;
-        IEnumerator enumerator = componentsInChildren.GetEnumerator();
-        try
-        {
-            while (enumerator.MoveNext())
-            {
-                object current = enumerator.Current;
-                if (!(current is Component))
-                    current = (object) RuntimeServices.Coerce(current, typeof (Component));
-                component = (Component) current;
-                component.rigidbody.isKinematic = false;
-            }
-        }
-        finally
-        {
-            IDisposable disposable;
-            if ((disposable = enumerator as IDisposable) != null)
-                disposable.Dispose();
-        }
+        foreach (Component component in obj.GetComponentsInChildren(typeof (Rigidbody)))
+            component.rigidbody.isKinematic = false;
     }
 }

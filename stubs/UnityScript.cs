@@ -1,6 +1,4 @@
-// Stand-in for the UnityScript runtime that compiled scripts call: its growable Array and the Boo
-// runtime's equality and coercion helpers.
-using System;
+// Stand-in for the UnityScript runtime's growable Array.
 using System.Collections.Generic;
 
 namespace UnityScript.Lang
@@ -13,18 +11,5 @@ namespace UnityScript.Lang
         public object this[int index] { get { return items[index]; } set { items[index] = value; } }
         public void Push(object value) { items.Add(value); }
         public void RemoveAt(int index) { items.RemoveAt(index); }
-    }
-}
-
-namespace Boo.Lang.Runtime
-{
-    public static class RuntimeServices
-    {
-        public static bool EqualityOperator(object a, object b) { return a == null ? b == null : a.Equals(b); }
-
-        public static object Coerce(object value, Type type)
-        {
-            return type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type);
-        }
     }
 }
