@@ -82,7 +82,7 @@ public class MouseScript : MonoBehaviour
     {
         // The first instance to start claims the static reference; later instances do not replace
         // it.
-        if ((UnityEngine.Object) MouseScript.mouseScript == (UnityEngine.Object) null)
+        if (MouseScript.mouseScript == null)
             MouseScript.mouseScript = this;
         // -1 means no finger currently owns the drawing stroke.
         this.currentTouchId = -1;
@@ -119,9 +119,8 @@ public class MouseScript : MonoBehaviour
 
     public virtual void  Update ()
     {
-        bool flag1 = true;
         // The progress dialog is hidden once, one second after the level loads.
-        if (this.disableLoadingScreen && (double) Time.timeSinceLevelLoad > 1.0)
+        if (this.disableLoadingScreen && Time.timeSinceLevelLoad > 1)
         {
             this.disableLoadingScreen = false;
             EtceteraAndroid.hideProgressDialog();
@@ -150,13 +149,13 @@ public class MouseScript : MonoBehaviour
                     this.solutionLastCreationTime = Time.time;
                     // Dominoes are taken from the front of the list, so they appear in stored
                     // order, one per interval.
-                    Domingo domingo1 = this.levelSolution.Domingos[0];
-                    GameObject gameObject1 = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) this.domino, new Vector3(domingo1.px, domingo1.py, domingo1.pz), new Quaternion(domingo1.rx, domingo1.ry, domingo1.rz, domingo1.rw));
+                    Domingo domingo = this.levelSolution.Domingos[0];
+                    UnityEngine.Object.Instantiate(this.domino, new Vector3(domingo.px, domingo.py, domingo.pz), new Quaternion(domingo.rx, domingo.ry, domingo.rz, domingo.rw));
                     this.soundManager.PlayDominoCreationSound();
                     this.levelSolution.Domingos.RemoveAt(0);
                 }
                 // The camera is pointed at the next domino to be placed, not the one just created.
-                if (this.levelSolution.Domingos.Count > 0 && CameraMovementScript.cameraMovement == flag1)
+                if (this.levelSolution.Domingos.Count > 0 && CameraMovementScript.cameraMovement)
                     CameraMovementScript.cameraMovementScript.MoveTheCamera(new Vector3(this.levelSolution.Domingos[0].px, this.levelSolution.Domingos[0].py, this.levelSolution.Domingos[0].pz));
             }
         }
@@ -242,10 +241,10 @@ public class MouseScript : MonoBehaviour
                         // With no dominoes left, a stroke in progress is ended and the last
                         // domino's preview rotation is reverted.
                         this.drawingDominos = false;
-                        if ((UnityEngine.Object) this.lastDomino != (UnityEngine.Object) null)
+                        if (this.lastDomino != null)
                         {
                             this.lastDomino.transform.rotation = this.beforeRotation;
-                            this.lastDomino = (GameObject) null;
+                            this.lastDomino = null;
                         }
                         if (!MouseScript.fingerPressed || !MouseScript.hitDetected || MouseScript.hitLayer != 8)
                             return;
@@ -268,10 +267,10 @@ public class MouseScript : MonoBehaviour
                 // its rotation reverted.
                 if (MouseScript.fingerPressed && MouseScript.hitDetected && MouseScript.hitLayer == 8)
                     SoundManager.soundManager.PlayNoSound();
-                if (!((UnityEngine.Object) this.lastDomino != (UnityEngine.Object) null))
+                if (this.lastDomino == null)
                     return;
                 this.lastDomino.transform.rotation = this.beforeRotation;
-                this.lastDomino = (GameObject) null;
+                this.lastDomino = null;
             }
         }
     }
@@ -298,75 +297,69 @@ public class MouseScript : MonoBehaviour
     /// </summary>
     public virtual void  DrawDominoCurve ()
     {
-        Vector3 point;
-        Vector3 vector3;
-        float num1;
-        Vector3 position = Camera.main.transform.position;
         if (MouseScript.fingerPressed && !this.drawingDominos && (MouseScript.hitDetected && MouseScript.hitLayer == 8))
         {
             this.drawingDominos = true;
-            this.lastDomino = (GameObject) null;
+            this.lastDomino = null;
         }
         // The stroke ends on release or when the pointer moves onto layer 9, 10 or 11.
         if (MouseScript.fingerReleased || MouseScript.hitDetected && (MouseScript.hitLayer == 9 || MouseScript.hitLayer == 10 || MouseScript.hitLayer == 11))
         {
             this.drawingDominos = false;
-            if ((UnityEngine.Object) this.lastDomino != (UnityEngine.Object) null)
+            if (this.lastDomino != null)
             {
-                Vector3 vector3_1 = this.lastDomino.transform.position;
-                vector3_1.y = 0.09f;
+                Vector3 lastDominoPosition = this.lastDomino.transform.position;
+                lastDominoPosition.y = 0.09f;
                 // The domino's own collider is switched off so the nearby counts below do not
                 // include it.
                 this.lastDomino.collider.enabled = false;
-                int num2 = this.CountOfNearbyDominoes ( vector3_1);
-                int num3 = this.CountOfNearbyObjects ( vector3_1);
+                int nearbyDominoes = this.CountOfNearbyDominoes ( lastDominoPosition);
+                int nearbyObjects = this.CountOfNearbyObjects ( lastDominoPosition);
                 // When the only object nearby is one domino, or two dominoes and nothing else, the
                 // end domino is turned to face the closest one.
-                if (num2 == 1 && num3 == 1 || num2 == 2 && num3 == 2)
+                if (nearbyDominoes == 1 && nearbyObjects == 1 || nearbyDominoes == 2 && nearbyObjects == 2)
                 {
                     this.lastDomino.transform.LookAt(this.closestDominoPosition);
                     this.lastDomino.transform.Rotate(0.0f, 90f, 0.0f);
                 }
                 this.lastDomino.collider.enabled = true;
-                this.lastDomino = (GameObject) null;
+                this.lastDomino = null;
             }
         }
         if (this.drawingDominos && MouseScript.hitDetected && MouseScript.hitLayer == 8)
         {
-            Vector3 vector3_1;
-            Vector3 vector3_0 = this.hit.point;
+            Vector3 point = this.hit.point;
             // Dominoes are placed at a fixed height of 0.09.
-            vector3_0.y = 0.09f;
-            this.hit.point = vector3_0;
-            if ((UnityEngine.Object) this.lastDomino == (UnityEngine.Object) null)
+            point.y = 0.09f;
+            this.hit.point = point;
+            if (this.lastDomino == null)
             {
                 // Vector3.up has zero x and z, which turns off the turn limit for the second
                 // domino of a stroke.
                 this.lastDominoDrawDirection = Vector3.up;
-                int num2 = this.CountOfNearbyDominoes ( this.hit.point);
-				int num3 = this.CountOfNearbyObjects( this.hit.point );
+                int nearbyDominoes = this.CountOfNearbyDominoes ( this.hit.point);
+				int nearbyObjects = this.CountOfNearbyObjects( this.hit.point );
                 // Nothing nearby: a free-standing first domino is placed.
-                if (num2 == 0 && this.CheckCreation( this.hit.point))
+                if (nearbyDominoes == 0 && this.CheckCreation( this.hit.point))
                 {
-                    this.lastDomino = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) this.domino, this.hit.point, this.beforeRotation);
+                    this.lastDomino = (GameObject) UnityEngine.Object.Instantiate(this.domino, this.hit.point, this.beforeRotation);
                     this.soundManager.PlayDominoCreationSound();
                 }
-                else if (num2 == 1 && num3 == 1 && this.CheckCreation ( this.hit.point))
+                else if (nearbyDominoes == 1 && nearbyObjects == 1 && this.CheckCreation ( this.hit.point))
                 {
                     // Exactly one domino and nothing else nearby: the new domino is pulled onto
                     // the line towards it, one spacing away. With a gap of 0.3 the point moves 0.3
                     // - 0.1068 = 0.1932 towards that domino.
-                    float num4 = Vector3.Distance(this.closestDominoPosition, this.hit.point);
-                    Vector3 vector3_2 = (num4 - this.distanceBetweenDominoes) * (this.closestDominoPosition - this.hit.point) / num4;
-                    Vector3 vector3_3 = this.hit.point + vector3_2;
-                    vector3_3.y = 0.09f;
-                    this.lastDomino = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) this.domino, vector3_3, this.transform.rotation);
-                    this.lastDominoDrawDirection = vector3_3 - this.closestDominoPosition;
+                    float distance = Vector3.Distance(this.closestDominoPosition, this.hit.point);
+                    Vector3 position = this.hit.point + (distance - this.distanceBetweenDominoes) * (this.closestDominoPosition - this.hit.point) / distance;
+                    position.y = 0.09f;
+                    this.lastDomino = (GameObject) UnityEngine.Object.Instantiate(this.domino, position, this.transform.rotation);
+                    this.lastDominoDrawDirection = position - this.closestDominoPosition;
                     this.soundManager.PlayDominoCreationSound();
                 }
-                else if (num2 >= 1 && this.CheckCreation ( this.hit.point))
+                else if (nearbyDominoes >= 1 && this.CheckCreation ( this.hit.point))
                 {
-                    this.lastDomino = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) this.domino, this.hit.point, this.beforeRotation);
+                    this.lastDomino = (GameObject) UnityEngine.Object.Instantiate(this.domino, this.hit.point, this.beforeRotation);
                     this.soundManager.PlayDominoCreationSound();
                     this.lastDomino.transform.LookAt(this.closestDominoPosition);
                     this.lastDomino.transform.Rotate(0.0f, 90f, 0.0f);
@@ -374,70 +367,63 @@ public class MouseScript : MonoBehaviour
             }
             else
             {
-                float num2 = Vector3.SqrMagnitude(this.lastDomino.transform.position - this.hit.point);
-                if ((double) num2 >= (double) this.distanceBetweenDominoes * (double) this.distanceBetweenDominoes)
+                float sqrDistance = Vector3.SqrMagnitude(this.lastDomino.transform.position - this.hit.point);
+                if ((double) sqrDistance >= (double) this.distanceBetweenDominoes * (double) this.distanceBetweenDominoes)
                 {
-                    Vector3 vector3_2 = this.hit.point;
-                    bool flag = false;
+                    Vector3 target = this.hit.point;
+                    bool blocked = false;
                     // Turn limit: a new step may differ from the previous step by at most 30
                     // degrees; turns under 30 degrees are straightened, and turns of 90 degrees or
                     // more stop placement for this frame.
-                    if ((double) this.lastDominoDrawDirection.x != 0.0 || (double) this.lastDominoDrawDirection.z != 0.0)
+                    if (this.lastDominoDrawDirection.x != 0 || this.lastDominoDrawDirection.z != 0)
                     {
-                        vector3_1 = vector3_2 - this.lastDomino.transform.position;
-                        int num3 = 30;
-                        float num4 = Vector3.Angle(this.lastDominoDrawDirection, vector3_1);
-                        if ((double) num4 < 90.0)
+                        Vector3 drawDirection = target - this.lastDomino.transform.position;
+                        int maxTurnAngle = 30;
+                        float turnAngle = Vector3.Angle(this.lastDominoDrawDirection, drawDirection);
+                        if (turnAngle < 90)
                         {
-                            if ((double) num4 > (double) num3)
+                            if (turnAngle > maxTurnAngle)
                             {
                                 // The sign gives the side of the turn, so that AngleAxis about the
                                 // up axis rotates towards the pointer.
-                                if ((double) Vector3.Dot(vector3_1, Vector3.Cross(this.lastDominoDrawDirection, Vector3.up)) > 0.0)
-                                    num4 = -num4;
-                                if ((double) num4 > (double) num3)
-                                    num4 = (float) num3;
-                                else if ((double) num4 < (double) -num3)
-                                    num4 = (float) -num3;
+                                if (Vector3.Dot(drawDirection, Vector3.Cross(this.lastDominoDrawDirection, Vector3.up)) > 0)
+                                    turnAngle = -turnAngle;
+                                if (turnAngle > maxTurnAngle)
+                                    turnAngle = maxTurnAngle;
+                                else if (turnAngle < -maxTurnAngle)
+                                    turnAngle = -maxTurnAngle;
                             }
                             else
-                                num4 = 0.0f;
-                            if ((double) num4 != 0.0)
+                                turnAngle = 0;
+                            if (turnAngle != 0)
                             {
-                                Quaternion quaternion = Quaternion.AngleAxis(num4, Vector3.up);
-                                Vector3 vector3_3 = this.lastDominoDrawDirection;
-                                Vector3 vector3_4 = quaternion * vector3_3;
                                 // The target becomes the previous step rotated by the clamped
                                 // angle, so the stroke bends gradually.
-                                vector3_2 = this.lastDomino.transform.position + vector3_4;
+                                target = this.lastDomino.transform.position + Quaternion.AngleAxis(turnAngle, Vector3.up) * this.lastDominoDrawDirection;
                             }
                         }
                         else
                         {
-                            vector3_2 = this.lastDomino.transform.position;
-                            flag = true;
+                            target = this.lastDomino.transform.position;
+                            blocked = true;
                         }
                     }
-                    float num5;
-                    Vector3 vector3_6;
-                    Vector3 vector3_5;
-                    if (!flag)
+                    if (!blocked)
                     {
-                        num5 = Vector3.Distance(this.lastDomino.transform.position, vector3_2);
+                        float distance = Vector3.Distance(this.lastDomino.transform.position, target);
                         // The target is pulled back to exactly one spacing from the last domino,
                         // whatever the pointer distance.
-                        vector3_6 = (num5 - this.distanceBetweenDominoes) * (this.lastDomino.transform.position - vector3_2) / num5;
-                        vector3_5 = vector3_2 + vector3_6;
-                        if (this.CheckCreation ( vector3_5))
+                        Vector3 position = target + (distance - this.distanceBetweenDominoes) * (this.lastDomino.transform.position - target) / distance;
+                        if (this.CheckCreation ( position))
                         {
-                            vector3_5.y = this.lastDomino.transform.position.y;
+                            position.y = this.lastDomino.transform.position.y;
                             // The previous domino is turned to face the new one before the new
                             // domino replaces it as lastDomino.
-                            this.lastDomino.transform.LookAt(vector3_5);
+                            this.lastDomino.transform.LookAt(position);
                             this.lastDomino.transform.Rotate(0.0f, 90f, 0.0f);
                             this.beforeRotation = this.lastDomino.transform.rotation;
-                            this.lastDominoDrawDirection = vector3_5 - this.lastDomino.transform.position;
-                            this.lastDomino = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) this.domino, vector3_5, Quaternion.identity);
+                            this.lastDominoDrawDirection = position - this.lastDomino.transform.position;
+                            this.lastDomino = (GameObject) UnityEngine.Object.Instantiate(this.domino, position, Quaternion.identity);
                             this.soundManager.PlayDominoCreationSound();
                         }
                         else
@@ -445,13 +431,13 @@ public class MouseScript : MonoBehaviour
                             // A blocked position ends the stroke; the player must press again to
                             // continue.
                             this.drawingDominos = false;
-                            this.lastDomino = (GameObject) null;
+                            this.lastDomino = null;
                         }
                     }
                 }
                 // Between one sixth of the squared spacing and the full squared spacing, the last
                 // domino turns to follow the pointer without a new one being placed.
-                if ((double) num2 >= (double) this.distanceBetweenDominoes * (double) this.distanceBetweenDominoes / 6.0 && (double) num2 < (double) this.distanceBetweenDominoes * (double) this.distanceBetweenDominoes && (UnityEngine.Object) this.lastDomino != (UnityEngine.Object) null)
+                if ((double) sqrDistance >= (double) this.distanceBetweenDominoes * (double) this.distanceBetweenDominoes / 6.0 && (double) sqrDistance < (double) this.distanceBetweenDominoes * (double) this.distanceBetweenDominoes && this.lastDomino != null)
                 {
                     this.lastDomino.transform.LookAt(this.hit.point);
                     this.lastDomino.transform.Rotate(0.0f, 90f, 0.0f);
@@ -472,7 +458,7 @@ public class MouseScript : MonoBehaviour
             if (this.CheckDominoJunctionCreationPosition ( point) && MouseScript.threeDominosAvailable)
             {
                 this.drawingDominoJunction = true;
-                this.createdDominoJunction = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) this.dominoJunction, point, Quaternion.Euler(90f, 0.0f, 0.0f));
+                this.createdDominoJunction = (GameObject) UnityEngine.Object.Instantiate(this.dominoJunction, point, Quaternion.Euler(90f, 0.0f, 0.0f));
             }
             else
                 SoundManager.soundManager.PlayNoSound();
@@ -485,22 +471,20 @@ public class MouseScript : MonoBehaviour
             {
                 // Rotation is skipped when the pointer is almost on the junction, where the
                 // direction would be unstable.
-                if ((double) Vector3.SqrMagnitude(this.createdDominoJunction.transform.position - this.hit.point) > 0.001f)
+                if (Vector3.SqrMagnitude(this.createdDominoJunction.transform.position - this.hit.point) > 0.001f)
                 {
                     // The junction's -right axis is turned towards the pointer, then Euler x is
                     // forced to 90 and z to 0 so it turns only about one axis.
                     this.createdDominoJunction.transform.rotation = Quaternion.FromToRotation(-this.createdDominoJunction.transform.right, this.hit.point - this.createdDominoJunction.transform.position) * this.createdDominoJunction.transform.rotation;
-                    int num1 = 90;
                     Quaternion rotation = this.createdDominoJunction.transform.rotation;
-                    Vector3 vector3_1 = rotation.eulerAngles;
-                    int num2;
-                    int num3 = (int) (vector3_1.x = (float) (num2 = num1));
-                    rotation.eulerAngles = vector3_1;
+                    Vector3 eulerAngles = rotation.eulerAngles;
+                    eulerAngles.x = 90;
+                    rotation.eulerAngles = eulerAngles;
                     this.createdDominoJunction.transform.rotation = rotation;
-                    num2 = 0;
-                    Vector3 vector3_2 = (rotation = this.createdDominoJunction.transform.rotation).eulerAngles;
-                    int num4 = (int) (vector3_2.z = (float) num2);
-                    rotation.eulerAngles = vector3_2;
+                    rotation = this.createdDominoJunction.transform.rotation;
+                    eulerAngles = rotation.eulerAngles;
+                    eulerAngles.z = 0;
+                    rotation.eulerAngles = eulerAngles;
                     this.createdDominoJunction.transform.rotation = rotation;
                 }
                 if (!MouseScript.fingerReleased)
@@ -508,16 +492,16 @@ public class MouseScript : MonoBehaviour
                 this.EnableColliders ( this.createdDominoJunction);
                 this.soundManager.PlayDominoCreationSound();
                 this.drawingDominoJunction = false;
-                UnityEngine.Object.Destroy((UnityEngine.Object) this.createdDominoJunction.transform.Find("Particles").gameObject);
-                this.createdDominoJunction = (GameObject) null;
+                UnityEngine.Object.Destroy(this.createdDominoJunction.transform.Find("Particles").gameObject);
+                this.createdDominoJunction = null;
             }
             else
             {
                 this.EnableColliders ( this.createdDominoJunction);
                 this.soundManager.PlayDominoCreationSound();
                 this.drawingDominoJunction = false;
-                UnityEngine.Object.Destroy((UnityEngine.Object) this.createdDominoJunction.transform.Find("Particles").gameObject);
-                this.createdDominoJunction = (GameObject) null;
+                UnityEngine.Object.Destroy(this.createdDominoJunction.transform.Find("Particles").gameObject);
+                this.createdDominoJunction = null;
             }
         }
         else
@@ -525,8 +509,8 @@ public class MouseScript : MonoBehaviour
             this.EnableColliders ( this.createdDominoJunction);
             this.soundManager.PlayDominoCreationSound();
             this.drawingDominoJunction = false;
-            UnityEngine.Object.Destroy((UnityEngine.Object) this.createdDominoJunction.transform.Find("Particles").gameObject);
-            this.createdDominoJunction = (GameObject) null;
+            UnityEngine.Object.Destroy(this.createdDominoJunction.transform.Find("Particles").gameObject);
+            this.createdDominoJunction = null;
         }
     }
 
@@ -536,30 +520,29 @@ public class MouseScript : MonoBehaviour
     /// </summary>
     public virtual void Erase ()
     {
-        Vector3 vector3;
         if (MouseScript.fingerPressed && MouseScript.hitDetected && (!this.erasing && MouseScript.hitLayer == 8))
         {
             this.erasing = true;
             Vector3 point = this.hit.point;
-            if ((UnityEngine.Object) this.eraserPersistant == (UnityEngine.Object) null)
-                this.eraserPersistant = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) this.eraser, point, this.transform.rotation);
+            if (this.eraserPersistant == null)
+                this.eraserPersistant = (GameObject) UnityEngine.Object.Instantiate(this.eraser, point, this.transform.rotation);
             else
                 this.eraserPersistant.particleEmitter.emit = true;
         }
         if (this.erasing && MouseScript.hitDetected && MouseScript.hitLayer == 8)
         {
-            Vector3 vector3_1 = this.hit.point;
-            vector3_1.y = 0.1f;
-            this.hit.point = vector3_1;
+            Vector3 point = this.hit.point;
+            point.y = 0.1f;
+            this.hit.point = point;
             this.eraserPersistant.transform.position = this.hit.point;
             GameObject[] respectiveGameObjects = GameObject.FindGameObjectsWithTag("Domino");
             int index = 0;
             while (index < respectiveGameObjects.Length)
             {
                 // Only the "Domino" tag is searched, so dominoes with other tags are not erased.
-                if ((double) Vector3.SqrMagnitude(this.hit.point - respectiveGameObjects[index].transform.position) < 0.0225f)
+                if (Vector3.SqrMagnitude(this.hit.point - respectiveGameObjects[index].transform.position) < 0.0225f)
                 {
-                    UnityEngine.Object.Destroy((UnityEngine.Object) respectiveGameObjects[index].gameObject);
+                    UnityEngine.Object.Destroy(respectiveGameObjects[index].gameObject);
                     this.soundManager.PlayDominoEraseSound();
                 }
                 ++index;
@@ -572,7 +555,7 @@ public class MouseScript : MonoBehaviour
         else
         {
             this.erasing = false;
-            if ((UnityEngine.Object) this.eraserPersistant == (UnityEngine.Object) null)
+            if (this.eraserPersistant == null)
                 return;
             this.eraserPersistant.particleEmitter.emit = false;
         }
@@ -585,12 +568,11 @@ public class MouseScript : MonoBehaviour
     public virtual bool CheckCreation ( Vector3 dominoPosition)
     {
         bool flag = true;
-        LayerMask layerMask = new LayerMask();
-        layerMask = -257;
-        float num = 0.053f;
+        LayerMask layerMask = -257;
+        float radius = 0.053f;
         // The test starts at ground height, whatever height the caller passes.
         dominoPosition.y = 0;
-        if ( Physics.CheckCapsule( dominoPosition, dominoPosition + new Vector3(0.0f, 0.2f, 0.0f), num, layerMask.value))
+        if ( Physics.CheckCapsule( dominoPosition, dominoPosition + new Vector3(0.0f, 0.2f, 0.0f), radius, layerMask.value))
             flag = false;
         return flag;
     }
@@ -598,11 +580,10 @@ public class MouseScript : MonoBehaviour
     public virtual bool CheckDominoJunctionCreationPosition ( Vector3 position)
     {
         bool flag = true;
-        LayerMask layerMask = new LayerMask();
-        layerMask = -257;
+        LayerMask layerMask = -257;
         // Junctions need a wider clear radius, 0.14, than single dominoes.
-        float num = 0.14f;
-        if ( Physics.CheckCapsule( position, position + new Vector3(0.0f, 0.2f, 0.0f), num, layerMask.value))
+        float radius = 0.14f;
+        if ( Physics.CheckCapsule( position, position + new Vector3(0.0f, 0.2f, 0.0f), radius, layerMask.value))
             flag = false;
         return flag;
     }
@@ -613,32 +594,31 @@ public class MouseScript : MonoBehaviour
     /// </summary>
     public virtual int CountOfNearbyDominoes ( Vector3 dominoPosition)
     {
-        int num1 = 0;
-        float num2 = 10000f;
-        int num3 = 0;
+        int count = 0;
+        float closestSqrDistance = 10000f;
         // Cleared on each call, so callers must use closestDominoPosition right after calling.
         this.closestDominoPosition = Vector3.zero;
         this.dominoHits = Physics.OverlapSphere( dominoPosition, 0.104f, this.dominoLayerMask.value);
-        for (num3 = 0; num3 < this.dominoHits.Length; ++num3)
+        for (int i = 0; i < this.dominoHits.Length; ++i)
         {
-            float num4 = Vector3.SqrMagnitude ( dominoPosition - this.dominoHits[num3].gameObject.transform.position);
-            ++num1;
-            if ((double) num4 < (double) num2)
+            float sqrDistance = Vector3.SqrMagnitude ( dominoPosition - this.dominoHits[i].gameObject.transform.position);
+            ++count;
+            if (sqrDistance < closestSqrDistance)
             {
-                num2 = num4;
-                this.closestDominoPosition = this.dominoHits[num3].gameObject.transform.position;
+                closestSqrDistance = sqrDistance;
+                this.closestDominoPosition = this.dominoHits[i].gameObject.transform.position;
             }
         }
-        return num1;
+        return count;
     }
 
     public virtual int CountOfNearbyObjects ( Vector3 dominoPosition)
     {
-        int num1 = 0;
+        int count = 0;
         // Counts colliders of all kinds within the same radius.
         foreach (Collider collider in Physics.OverlapSphere( dominoPosition, 0.104f, this.nonEnviLayerMask.value))
-            ++num1;
-        return num1;
+            ++count;
+        return count;
     }
 
     /// <summary>
@@ -647,7 +627,7 @@ public class MouseScript : MonoBehaviour
     /// </summary>
     public virtual void  UndoFunctionality ()
     {
-        GameObject[] gameObjectArray = (GameObject[]) null;
+        GameObject[] gameObjectArray = null;
         if (MouseScript.fingerPressed && MouseScript.hitDetected && MouseScript.hitLayer == 8)
         {
             this.undoRecordingData = true;
@@ -686,12 +666,12 @@ public class MouseScript : MonoBehaviour
         // When five steps are stored, the oldest is dropped first.
         if (MouseScript.undoData.length < 5)
         {
-            MouseScript.undoData.Push((object) this.startDominoData);
+            MouseScript.undoData.Push(this.startDominoData);
         }
         else
         {
             MouseScript.undoData.RemoveAt ( 0);
-            MouseScript.undoData.Push((object) this.startDominoData);
+            MouseScript.undoData.Push(this.startDominoData);
         }
     }
 
