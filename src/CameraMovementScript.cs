@@ -39,11 +39,12 @@ public class CameraMovementScript : MonoBehaviour
 
 	public virtual void MoveTheCamera(Vector3 movPosition)
     {
-        thisTransform.position = Vector3.Lerp(thisTransform.position, new Vector3(movPosition.x, thisTransform.position.y, movPosition.z - 0.5f), Time.deltaTime * 1);
+        thisTransform.position = Vector3.Lerp(thisTransform.position, new Vector3(movPosition.x, thisTransform.position.y, movPosition.z - 0.5f), Time.deltaTime);
     }
 
 	public virtual void Update()
     {
+        Vector3 position;
         // Bounds are read on the first Update rather than in Start so LevelControl has had its own
         // Start; reading them earlier could pick up unset values.
         if (runOnce)
@@ -71,10 +72,9 @@ public class CameraMovementScript : MonoBehaviour
             // thisTransform is first assigned here, so MoveTheCamera throws if it is called before
             // the first Update.
             thisTransform = transform;
-            float tmp_50 = startingHeight;
-            Vector3 tmp_51 = thisTransform.position;
-            tmp_51.y = tmp_50;
-            thisTransform.position = tmp_51;
+            position = thisTransform.position;
+            position.y = startingHeight;
+            thisTransform.position = position;
         }
         if (cameraMovement)
         {
@@ -89,14 +89,12 @@ public class CameraMovementScript : MonoBehaviour
                 else
                 {
                     // The 0.01 factor scales the HUD direction down relative to keyboard speed.
-                    float tmp_52 = thisTransform.position.x + (hUDScript.smoothedMovementDirection.x * Time.deltaTime * movementSpeed * 0.01f);
-                    Vector3 tmp_53 = thisTransform.position;
-                    tmp_53.x = tmp_52;
-                    thisTransform.position = tmp_53;
-                    float tmp_54 = thisTransform.position.z + (hUDScript.smoothedMovementDirection.y * Time.deltaTime * movementSpeed * 0.01f);
-                    Vector3 tmp_55 = thisTransform.position;
-                    tmp_55.z = tmp_54;
-                    thisTransform.position = tmp_55;
+                    position = thisTransform.position;
+                    position.x += hUDScript.smoothedMovementDirection.x * Time.deltaTime * movementSpeed * 0.01f;
+                    thisTransform.position = position;
+                    position = thisTransform.position;
+                    position.z += hUDScript.smoothedMovementDirection.y * Time.deltaTime * movementSpeed * 0.01f;
+                    thisTransform.position = position;
                 }
             }
             else
@@ -134,10 +132,9 @@ public class CameraMovementScript : MonoBehaviour
                     }
                 }
                 // A positive zoomSpeed lowers the camera, which zooms in.
-                float tmp_56 = thisTransform.position.y - zoomSpeed * Time.deltaTime;
-                Vector3 tmp_57 = thisTransform.position;
-                tmp_57.y = tmp_56;
-                thisTransform.position = tmp_57;
+                position = thisTransform.position;
+                position.y -= zoomSpeed * Time.deltaTime;
+                thisTransform.position = position;
                 if (zoomSpeed != 0)
                 {
                     // While zooming between 0.3 below and 1.2 above the starting height, the
@@ -152,17 +149,15 @@ public class CameraMovementScript : MonoBehaviour
                             // pixel.
                             horizontalCameraMappingRatio = (Input.mousePosition.x - Screen.width / 2) / (Screen.width / 2);
                             horizontalCameraMappingRatio = horizontalCameraMappingRatio * Time.deltaTime;
-                            float tmp_58 = thisTransform.position.x + horizontalCameraMappingRatio;
-                            Vector3 tmp_59 = thisTransform.position;
-                            tmp_59.x = tmp_58;
-                            thisTransform.position = tmp_59;
+                            position = thisTransform.position;
+                            position.x += horizontalCameraMappingRatio;
+                            thisTransform.position = position;
                             float verticalCameraMappingRatio;
                             verticalCameraMappingRatio = (Input.mousePosition.y - Screen.height / 2) / (Screen.height / 2);
                             verticalCameraMappingRatio = verticalCameraMappingRatio * Time.deltaTime;
-                            float tmp_60 = thisTransform.position.z + verticalCameraMappingRatio;
-                            Vector3 tmp_61 = thisTransform.position;
-                            tmp_61.z = tmp_60;
-                            thisTransform.position = tmp_61;
+                            position = thisTransform.position;
+                            position.z += verticalCameraMappingRatio;
+                            thisTransform.position = position;
                         }
                     }
                 }
@@ -174,65 +169,56 @@ public class CameraMovementScript : MonoBehaviour
                     // bottom and top, are exclusive per axis.
                     if (!(mpos.x >= 20))
                     {
-                        float tmp_62 = thisTransform.position.x - Time.deltaTime * movementSpeed;
-                        Vector3 tmp_63 = thisTransform.position;
-                        tmp_63.x = tmp_62;
-                        thisTransform.position = tmp_63;
+                        position = thisTransform.position;
+                        position.x -= Time.deltaTime * movementSpeed;
+                        thisTransform.position = position;
                     }
                     else
                     {
                         if (!(mpos.x <= Screen.width - 20))
                         {
-                            float tmp_64 = thisTransform.position.x + Time.deltaTime * movementSpeed;
-                            Vector3 tmp_65 = thisTransform.position;
-                            tmp_65.x = tmp_64;
-                            thisTransform.position = tmp_65;
+                            position = thisTransform.position;
+                            position.x += Time.deltaTime * movementSpeed;
+                            thisTransform.position = position;
                         }
                     }
                     if (!(mpos.y >= 20))
                     {
-                        float tmp_66 = thisTransform.position.z - Time.deltaTime * movementSpeed;
-                        Vector3 tmp_67 = thisTransform.position;
-                        tmp_67.z = tmp_66;
-                        thisTransform.position = tmp_67;
+                        position = thisTransform.position;
+                        position.z -= Time.deltaTime * movementSpeed;
+                        thisTransform.position = position;
                     }
                     else
                     {
                         if (!(mpos.y <= Screen.height - 20))
                         {
-                            float tmp_68 = thisTransform.position.z + Time.deltaTime * movementSpeed;
-                            Vector3 tmp_69 = thisTransform.position;
-                            tmp_69.z = tmp_68;
-                            thisTransform.position = tmp_69;
+                            position = thisTransform.position;
+                            position.z += Time.deltaTime * movementSpeed;
+                            thisTransform.position = position;
                         }
                     }
                 }
                 else
                 {
-                    float tmp_70 = thisTransform.position.x + Input.GetAxisRaw("Horizontal") * Time.deltaTime * movementSpeed;
-                    Vector3 tmp_71 = thisTransform.position;
-                    tmp_71.x = tmp_70;
-                    thisTransform.position = tmp_71;
-                    float tmp_72 = thisTransform.position.z + Input.GetAxisRaw("Vertical") * Time.deltaTime * movementSpeed;
-                    Vector3 tmp_73 = thisTransform.position;
-                    tmp_73.z = tmp_72;
-                    thisTransform.position = tmp_73;
+                    position = thisTransform.position;
+                    position.x += Input.GetAxisRaw("Horizontal") * Time.deltaTime * movementSpeed;
+                    thisTransform.position = position;
+                    position = thisTransform.position;
+                    position.z += Input.GetAxisRaw("Vertical") * Time.deltaTime * movementSpeed;
+                    thisTransform.position = position;
                 }
             }
             // Clamping runs after every input path, so no movement source can leave the level
             // bounds.
-            float tmp_74 = Mathf.Clamp(thisTransform.position.y, bottomBoundary, topBoundary);
-            Vector3 tmp_75 = thisTransform.position;
-            tmp_75.y = tmp_74;
-            thisTransform.position = tmp_75;
-            float tmp_76 = Mathf.Clamp(thisTransform.position.x, leftBoundary, rightBoundary);
-            Vector3 tmp_77 = thisTransform.position;
-            tmp_77.x = tmp_76;
-            thisTransform.position = tmp_77;
-            float tmp_78 = Mathf.Clamp(thisTransform.position.z, backBoundary, frontBoundary);
-            Vector3 tmp_79 = thisTransform.position;
-            tmp_79.z = tmp_78;
-            thisTransform.position = tmp_79;
+            position = thisTransform.position;
+            position.y = Mathf.Clamp(position.y, bottomBoundary, topBoundary);
+            thisTransform.position = position;
+            position = thisTransform.position;
+            position.x = Mathf.Clamp(position.x, leftBoundary, rightBoundary);
+            thisTransform.position = position;
+            position = thisTransform.position;
+            position.z = Mathf.Clamp(position.z, backBoundary, frontBoundary);
+            thisTransform.position = position;
         }
     }
 }
