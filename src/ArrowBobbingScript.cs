@@ -21,11 +21,8 @@ public class ArrowBobbingScript : MonoBehaviour
     public virtual void Update() {
 		// The x scale oscillates between the start scale and start plus bobbingFactor; y and z are
 		// left unchanged.
-		float num = this.initialScale + Mathf.PingPong(Time.time / 50f, this.bobbingFactor);
-		Vector3 vector3 = this.gameObjectTransform.localScale;
-		float num2;
-		int num3 = (int)(vector3.x = num2 = num);
-		Vector3 vector3_2;
-		this.gameObjectTransform.localScale = vector3_2 = vector3;
+		Vector3 scale = this.gameObjectTransform.localScale;
+		scale.x = this.initialScale + Mathf.PingPong(Time.time / 50f, this.bobbingFactor);
+		this.gameObjectTransform.localScale = scale;
 	}
 }

@@ -39,13 +39,10 @@ using UnityEngine;
         CannonBehaviourScript.shootCannons = true;
         CannonBehaviourScript.firstShotFired = false;
         this.thisTransform = this.gameObject.transform;
-        int num = 0;
-        Vector3 vector3 = this.thisTransform.position;
-        float num2;
+        Vector3 position = this.thisTransform.position;
         // The cannon is placed at height 0.
-        int num3 = (int) (vector3.y = num2 = (float) num);
-        Vector3 vector3_2;
-        this.thisTransform.position = vector3_2 = vector3;
+        position.y = 0;
+        this.thisTransform.position = position;
         this.aimParticleCount = this.aimParticles.Length;
     }
 
@@ -60,20 +57,18 @@ using UnityEngine;
 					MouseScript.drawState = DrawState.DrawNothing;
 				}
 				if (this.aiming && MouseScript.hitDetected) {
-					Vector3 vector3_1 = MouseScript.hitPoint;
-					vector3_1.y = this.thisTransform.position.y;
-					Quaternion quaternion = Quaternion.LookRotation(vector3_1 - this.thisTransform.position);
-					Vector3 vector3_2 = quaternion.eulerAngles;
+					Vector3 aimPoint = MouseScript.hitPoint;
+					aimPoint.y = this.thisTransform.position.y;
+					Quaternion quaternion = Quaternion.LookRotation(aimPoint - this.thisTransform.position);
+					Vector3 eulerAngles = quaternion.eulerAngles;
 					// The cannon points along its local right axis, so the yaw is offset by 90
 					// degrees.
-					float num = vector3_2.y - 90f;
-					Vector3 vector3_3 = quaternion.eulerAngles;
-					float num2 = vector3_3.y = num;
-					quaternion.eulerAngles = vector3_3;
+					eulerAngles.y -= 90f;
+					quaternion.eulerAngles = eulerAngles;
 					this.thisTransform.rotation = Quaternion.Lerp(this.thisTransform.rotation, quaternion, Time.deltaTime * this.cannonTurningSpeed);
 					// Power grows with the squared drag distance and is clamped to 0.1 to 1; a
 					// drag of 0.5 gives 0.25.
-					this.powerFactor = Vector3.SqrMagnitude(vector3_1 - this.thisTransform.position) / 1f;
+					this.powerFactor = Vector3.SqrMagnitude(aimPoint - this.thisTransform.position);
 					this.powerFactor = Mathf.Clamp(this.powerFactor, 0.1f, 1f);
 					this.i = 0;
 					for (; this.i < this.aimParticleCount; ++this.i)
@@ -86,17 +81,11 @@ using UnityEngine;
 						// Releasing on the cannon itself cancels the shot.
 						if (MouseScript.hitObject != this.gameObject) {
 							CannonBehaviourScript.firstShotFired = true;
-							vector3_1.y = this.gameObject.transform.position.y + 0.4f;
-							Vector3 vector3_4 = this.thisTransform.position;
-							float num3 = vector3_1.y;
-							Vector3 vector3_5 = vector3_4;
-							vector3_5.y = num3;
-							vector3_4 = vector3_5;
 							SoundManager.soundManager.PlayCannonSound();
-							GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.cannonBall, this.cannonSpawnTransform.position, this.thisTransform.rotation);
+							GameObject ball = (GameObject)UnityEngine.Object.Instantiate(this.cannonBall, this.cannonSpawnTransform.position, this.thisTransform.rotation);
 							// Muzzle speed is shootSpeed x 0.4 x power along the barrel's right
 							// axis.
-							gameObject.rigidbody.velocity = this.shootSpeed * this.cannonSpawnTransform.right * 0.4f * this.powerFactor;
+							ball.rigidbody.velocity = this.shootSpeed * this.cannonSpawnTransform.right * 0.4f * this.powerFactor;
 						}
 					}
 				}
