@@ -32,7 +32,7 @@ public class AngelBallBehaviourScript : MonoBehaviour
         if (!col.gameObject.tag.Equals("Domino") && !col.gameObject.tag.Equals("RedPinkDomino") && (!col.gameObject.tag.Equals("GreyDomino") && !col.gameObject.tag.Equals("RedDomino")) && (!col.gameObject.tag.Equals("ExplosiveDomino") && !col.gameObject.tag.Equals("PinkDomino")))
             return;
         DominoFlyScript component = (DominoFlyScript) col.GetComponent ( typeof (DominoFlyScript));
-        if (!((UnityEngine.Object) component != (UnityEngine.Object) null))
+        if (component == null)
             return;
         component.startFlying = true;
     }
@@ -42,7 +42,7 @@ public class AngelBallBehaviourScript : MonoBehaviour
         if (!col.gameObject.tag.Equals("Domino") && !col.gameObject.tag.Equals("RedPinkDomino") && (!col.gameObject.tag.Equals("GreyDomino") && !col.gameObject.tag.Equals("RedDomino")) && (!col.gameObject.tag.Equals("ExplosiveDomino") && !col.gameObject.tag.Equals("PinkDomino")))
             return;
         DominoFlyScript component = (DominoFlyScript) col.GetComponent ( typeof (DominoFlyScript));
-        if (!((UnityEngine.Object) component != (UnityEngine.Object) null))
+        if (component == null)
             return;
         // A domino entering the trigger is marked to fly later; the time stamp is when the delay
         // starts.

@@ -11,7 +11,7 @@ public class MainMenuSkyScrollScript : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.thisTransform = ((Component)this).transform;
+		this.thisTransform = this.transform;
 		this.startPosition = this.thisTransform.localPosition;
 	}
 

@@ -16,7 +16,7 @@ public class SplashScreenControl : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if ((double)Time.timeSinceLevelLoad > 3)
+		if (Time.timeSinceLevelLoad > 3)
 		{
 			// Lerp toward black at rate deltaTime * 3 only starts after 3 seconds, and never
 			// reaches black exactly, so the check below uses a threshold.
@@ -26,8 +26,8 @@ public class SplashScreenControl : MonoBehaviour
 		// follow saved prefs, and this object destroys itself so it runs once.
 		if (this.splashRenderer.material.color.b < 0.01f)
 		{
-			((Behaviour)this.cameraAudiosListener).enabled = true;
-			((Behaviour)this.thisAudioListener).enabled = false;
+			this.cameraAudiosListener.enabled = true;
+			this.thisAudioListener.enabled = false;
 			// A missing key reads as 0, so music stays off until the setting is saved as 1.
 			if (PlayerPrefs.GetInt("MusicEnabled") == 1)
 			{
@@ -41,8 +41,8 @@ public class SplashScreenControl : MonoBehaviour
 			{
 				SoundManager.soundManager.AudioEnabled(false);
 			}
-			((Behaviour)this.uICamera).enabled = true;
-			UnityEngine.Object.Destroy(((Component)this).gameObject);
+			this.uICamera.enabled = true;
+			UnityEngine.Object.Destroy(this.gameObject);
 		}
 	}
 

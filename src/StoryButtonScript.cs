@@ -9,16 +9,16 @@ public class StoryButtonScript : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.intitialDimX = ((Component)this).gameObject.transform.localScale.x;
+		this.intitialDimX = this.gameObject.transform.localScale.x;
 		// The z scale is used as the second dimension, so the button lies in the x/z plane.
-		this.intitialDimY = ((Component)this).gameObject.transform.localScale.z;
+		this.intitialDimY = this.gameObject.transform.localScale.z;
 	}
 
 	public virtual void Update()
 	{
-		Transform buttonTransform = ((Component)this).gameObject.transform;
+		Transform buttonTransform = this.gameObject.transform;
 		Vector3 scale;
-		if (StoryControlScript.hoverButton == ((Component)this).gameObject)
+		if (StoryControlScript.hoverButton == this.gameObject)
 		{
 			scale = buttonTransform.localScale;
 			// Grows by twice the initial size per second on both axes, clamped at 1.25 times, so

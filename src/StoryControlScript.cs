@@ -44,7 +44,7 @@ public class StoryControlScript : MonoBehaviour
 	{
 		// Resets timeScale in case the previous scene left it paused, since slide timing relies on
 		// Time.time.
-		Time.timeScale = (float)1;
+		Time.timeScale = 1;
 		this.startTime = Time.time;
 		this.flags = new bool[20];
 		for (this.i = 0; this.i < 20; this.i++)
@@ -57,13 +57,13 @@ public class StoryControlScript : MonoBehaviour
 		this.onStorySlide3 = false;
 		this.onStorySlide4 = false;
 		this.onStorySlide5 = false;
-		this.voiceOver = (GameObject)UnityEngine.Object.Instantiate(this.storySlide1Voice, ((Component)this).transform.position, ((Component)this).transform.rotation);
-		((Component)this).gameObject.renderer.material = this.storySlide1;
+		this.voiceOver = (GameObject)UnityEngine.Object.Instantiate(this.storySlide1Voice, this.transform.position, this.transform.rotation);
+		this.gameObject.renderer.material = this.storySlide1;
 		// Slide 1 has no previous slide, so that button is hidden and its colliders turned off so
 		// raycasts cannot hit it.
 		this.DisableRenderers("PreviousButton");
-		// The bool cast uses the Unity null check, so a destroyed manager is also skipped.
-		if ((bool)PluginManager.manager)
+		// The Unity null check also skips a destroyed manager.
+		if (PluginManager.manager)
 		{
 			PluginManager.manager.ToggleBannerAd(false);
 		}
@@ -85,8 +85,8 @@ public class StoryControlScript : MonoBehaviour
 			}
 			// tempSound is a prefab holding the voice clip; instantiating it starts the narration,
 			// and destroying the old one stops the previous slide's voice.
-			this.voiceOver = (GameObject)UnityEngine.Object.Instantiate(this.tempSound, ((Component)this).transform.position, ((Component)this).transform.rotation);
-			((Component)this).gameObject.renderer.material = this.tempStoryMaterial;
+			this.voiceOver = (GameObject)UnityEngine.Object.Instantiate(this.tempSound, this.transform.position, this.transform.rotation);
+			this.gameObject.renderer.material = this.tempStoryMaterial;
 			((TextMesh)GameObject.Find("StoryText1").GetComponent(typeof(TextMesh))).text = this.tempText1;
 			((TextMesh)GameObject.Find("StoryText2").GetComponent(typeof(TextMesh))).text = this.tempText2;
 		}
@@ -94,7 +94,7 @@ public class StoryControlScript : MonoBehaviour
 		{
 			// Each slide auto-advances after its own duration (10.5, 6, 7, 9.5 and 7 seconds),
 			// restarting the timer on every manual change.
-			if (!(Time.time <= this.startTime + (float)10.5))
+			if (!(Time.time <= this.startTime + 10.5f))
 			{
 				this.startTime = Time.time;
 				this.onStorySlide1 = false;
@@ -129,7 +129,7 @@ public class StoryControlScript : MonoBehaviour
 		}
 		else if (this.onStorySlide2)
 		{
-			if (!(Time.time <= this.startTime + (float)6))
+			if (!(Time.time <= this.startTime + 6))
 			{
 				this.startTime = Time.time;
 				this.onStorySlide2 = false;
@@ -171,7 +171,7 @@ public class StoryControlScript : MonoBehaviour
 		}
 		else if (this.onStorySlide3)
 		{
-			if (!(Time.time <= this.startTime + (float)7))
+			if (!(Time.time <= this.startTime + 7))
 			{
 				this.startTime = Time.time;
 				this.onStorySlide3 = false;
@@ -212,7 +212,7 @@ public class StoryControlScript : MonoBehaviour
 		}
 		else if (this.onStorySlide4)
 		{
-			if (!(Time.time <= this.startTime + (float)9.5))
+			if (!(Time.time <= this.startTime + 9.5f))
 			{
 				this.startTime = Time.time;
 				this.onStorySlide4 = false;
@@ -257,7 +257,7 @@ public class StoryControlScript : MonoBehaviour
 		else if (this.onStorySlide5)
 		{
 			// After the last slide times out the level loads, as with Skip.
-			if (!(Time.time <= this.startTime + (float)7))
+			if (!(Time.time <= this.startTime + 7))
 			{
 				UnityEngine.Object.Destroy(this.voiceOver);
 				this.LoadLevel1();
@@ -347,11 +347,11 @@ public class StoryControlScript : MonoBehaviour
 		if (Physics.Raycast(ray, out raycastHit) && Input.GetButtonUp("Fire1"))
 		{
 			// The tap sound plays for any collider hit, including the slide itself.
-			if ((bool)SoundManager.soundManager)
+			if (SoundManager.soundManager)
 			{
 				SoundManager.soundManager.PlayButtonTapSound();
 			}
-			result = ((Component)raycastHit.collider).gameObject;
+			result = raycastHit.collider.gameObject;
 		}
 		else
 		{
@@ -396,9 +396,9 @@ public class StoryControlScript : MonoBehaviour
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		GameObject result = null;
 		// Only objects tagged StoryBoardButton count as hovered, so the slide surface never grows.
-		if (Physics.Raycast(ray, out raycastHit) && ((Component)raycastHit.collider).gameObject.tag.Equals("StoryBoardButton"))
+		if (Physics.Raycast(ray, out raycastHit) && raycastHit.collider.gameObject.tag.Equals("StoryBoardButton"))
 		{
-			result = ((Component)raycastHit.collider).gameObject;
+			result = raycastHit.collider.gameObject;
 		}
 		return result;
 	}
