@@ -149,7 +149,6 @@ public class EditorDominoFixScript : MonoBehaviour
                 // LevelControl component. Any other settings or children are not copied.
                 GameObject newLevelControl = new GameObject("LevelControl");
                 newLevelControl.transform.position = tempObject.transform.position;
-                newLevelControl.transform.position = tempObject.transform.position;
                 newLevelControl.AddComponent(typeof(LevelControl));
                 UnityEngine.Object.DestroyImmediate(tempObject);
             }

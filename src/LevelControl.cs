@@ -127,9 +127,6 @@ public class LevelControl : MonoBehaviour
 	// Update is called once per frame
 	public void Update ()
 	{
-		// Each red-pink domino must have its red side down for the level to count as complete.
-		bool flag1 = true;
-
 		if( hUDScript == null )
 			hUDScript = HUDScript.hUDScript;
 		
@@ -280,7 +277,8 @@ public class LevelControl : MonoBehaviour
 			{
 				RedPinkDominoBehaviourScript redPinkDominoScript = redPinkDominoScripts[i];
 				
-				if ( redPinkDominoScript.redSideDown != flag1 )
+				// Each red-pink domino must have its red side down for the level to count as complete.
+				if ( !redPinkDominoScript.redSideDown )
 					levelComplete = false;
 				
 				if ( redPinkDominoScript.pinkSideDown )

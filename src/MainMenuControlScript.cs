@@ -197,8 +197,7 @@ public class MainMenuControlScript : MonoBehaviour {
 	public virtual void OnPlayButtonClick (){
 		soundManager.PlayMainMenuButtonSound();
 		if(screenState == ScreenState.onMainMenu){
-			int showingLevel = 0;
-			showingLevel = PlayerPrefs.GetInt("LevelProgress");
+			int showingLevel = PlayerPrefs.GetInt("LevelProgress");
 			ShowAct(showingLevel);
 			if(PluginManager.manager) PluginManager.manager.ToggleBannerAd(true);
 		}
@@ -299,11 +298,11 @@ public class MainMenuControlScript : MonoBehaviour {
 
 	public virtual IEnumerator OnMenuButtonClick (){
 		soundManager.PlayMainMenuButtonSound();
-		// Act pages are numbered from the enum position of onAct1Menu; subtracting 3 assumes
-		// onAct1Menu..onAct4Menu are the consecutive values 3..6, so the result is the actHolders
-		// index 0..3.
+		// Act pages are numbered from the enum position of onAct1Menu; this assumes
+		// onAct1Menu..onAct4Menu are consecutive values, so the result is the actHolders index
+		// 0..3.
 		int currentShowAct = (int)screenState;
-		currentShowAct -= 3; 
+		currentShowAct -= (int)ScreenState.onAct1Menu; 
 		// The page being closed slides off to the right; all the others are placed there at once,
 		// leaving the main menu clear.
 		for(int i = 0; i < 4; i++){
@@ -326,14 +325,14 @@ public class MainMenuControlScript : MonoBehaviour {
 		if(screenState != ScreenState.onMainMenu){
 			soundManager.PlayMainMenuButtonSound();
 			int currentShowAct = (int)screenState;
-			currentShowAct -= 3;
+			currentShowAct -= (int)ScreenState.onAct1Menu;
 			for(int i = 0; i < 4; i++){
 				if(i == currentShowAct && i > 0){ 
 					iTween.MoveTo(actHolders[i], new Hashtable(){{"x", distanceBetweenActHolders}, {"time", tweenTime}});
 					iTween.MoveTo(actHolders[i - 1], new Hashtable(){{"x", 0}, {"time", tweenTime}});
-					// Casts back from the holder index to the state, relying on the same offset of
-					// 3: moving left from index 2 gives (ScreenState)4, the second act page.
-					screenState = (ScreenState)(3 + i - 1);
+					// Counts back from the holder index to the state with the same offset: moving
+					// left from index 2 gives onAct2Menu, the second act page.
+					screenState = ScreenState.onAct1Menu + i - 1;
 				}
 			}
 			// After moving left, the left arrow hides on the first act and the right arrow comes
@@ -347,14 +346,14 @@ public class MainMenuControlScript : MonoBehaviour {
 		if(screenState != ScreenState.onMainMenu){
 			soundManager.PlayMainMenuButtonSound();
 			int currentShowAct = (int)screenState;
-			currentShowAct -= 3;
+			currentShowAct -= (int)ScreenState.onAct1Menu;
 			for(int i = 0; i <= 3; i++){
 				if(i == currentShowAct && i < 3){ 
 					iTween.MoveTo(actHolders[i], new Hashtable(){{"x", -distanceBetweenActHolders}, {"time", tweenTime}});
 					iTween.MoveTo(actHolders[i + 1], new Hashtable(){{"x", 0}, {"time", tweenTime}});
-					// Moving right from index 1 gives (ScreenState)5, the third act page; the i <
-					// 3 guard keeps the last page from reading past actHolders[3].
-					screenState = (ScreenState)(3 + i + 1);
+					// Moving right from index 1 gives onAct3Menu, the third act page; the i < 3
+					// guard keeps the last page from reading past actHolders[3].
+					screenState = ScreenState.onAct1Menu + i + 1;
 				}
 			}
 			if(screenState == ScreenState.onAct4Menu) NGUITools.SetActive(rightArrow, false);
@@ -518,14 +517,13 @@ public class MainMenuControlScript : MonoBehaviour {
 				((UISprite)button.GetComponentInChildren(typeof(UISprite))).spriteName = "level_selection_shots"; 
 				yield return new WaitForSeconds(tweenTime);
 				EtceteraAndroid.showProgressDialog("Loading ... ", "Please Wait");
-				int num = levelNumber;
 				// The first levels of acts 1, 2 and 3 open an intro scene instead of their own
 				// level scene; every other number loads "Level" plus the button name.
-				if(num == 1)
+				if(levelNumber == 1)
 					Application.LoadLevel("Act1Intro");
-				else if( num == 21)
+				else if( levelNumber == 21)
 					Application.LoadLevel("Act2Intro");
-				else if ( num == 41)
+				else if ( levelNumber == 41)
 					Application.LoadLevel("Act3Intro");
 				else
 					Application.LoadLevel("Level" + button.name);
